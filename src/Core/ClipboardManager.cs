@@ -29,7 +29,7 @@ namespace Core
             // This is the WinRT clipboard, so changes made by any application raise this event. A
             // change this class did not cause drops AppData, because AppData no longer goes with
             // what the clipboard holds.
-            Clipboard.ContentChanged += (sender, e) =>
+            Windows.ApplicationModel.DataTransfer.Clipboard.ContentChanged += (sender, e) =>
             {
                 if (!IgnoreNextClipboardEvent)
                 {
