@@ -116,7 +116,7 @@ namespace Core
 		/// </summary>
 		/// <param name="feet"></param>
 		/// <returns></returns>
-		public static double FeetToMeters(double feet) => feet * 0.3048;
+		public static double FeetToMeters(this double feet) => feet * 0.3048;
 
 		/// <summary>
 		/// Feet to Miles
@@ -249,7 +249,7 @@ namespace Core
 		/// </summary>
 		/// <param name="meters"></param>
 		/// <returns></returns>
-		public static double MetersToFeet(double meters) => meters * 3.280839895;
+		public static double MetersToFeet(this double meters) => meters * 3.280839895;
 
 		/// <summary>
 		/// Meters to Kilometers.
@@ -277,7 +277,7 @@ namespace Core
 		/// </summary>
 		/// <param name="mph">The mph.</param>
 		/// <returns></returns>
-		public static double MilesPerHourToMetersPerSecond(double mph) => mph * 0.44704;
+		public static double MilesPerHourToMetersPerSecond(this double mph) => mph * 0.44704;
 
 		/// <summary>
 		/// Miles to Feet
@@ -298,7 +298,7 @@ namespace Core
 		/// </summary>
 		/// <param name="miles"></param>
 		/// <returns></returns>
-		public static double MilesToMeters(double miles) => miles * 1609.34;
+		public static double MilesToMeters(this double miles) => miles * 1609.34;
 
 		/// <summary>
 		/// Convert millibars to inches of mercury.

@@ -1,6 +1,4 @@
 using System.IO;
-using Windows.UI.ViewManagement;
-using Windows.UI.Core;
 using Core.Extensions;
 using Core.Models;
 
@@ -17,7 +15,6 @@ using System.Net.Http;
 using System.Net.NetworkInformation;
 using System.Diagnostics.CodeAnalysis;
 using System.Security.Cryptography;
-using Core.Forms;
 
 namespace Core
 {
@@ -38,8 +35,10 @@ namespace Core
 			// character.
 			const string validChars = "abcdefghijklmnopqrstuvwxyz123456789";
 
+			var bytes = new byte[length * 4];
+			using (var rng = RandomNumberGenerator.Create()) rng.GetBytes(bytes);
 			for (uint i = 0; i < length; i++)
-				characters[i] = validChars[RandomNumberGenerator.GetInt32(validChars.Length)];
+				characters[i] = validChars[(int)(BitConverter.ToUInt32(bytes, (int)i * 4) % validChars.Length)];
 
 			return new String(characters);
 		}
@@ -54,7 +53,7 @@ namespace Core
 #pragma warning disable WFO9001 // Types, members or attributes are for evaluation purposes only and are subject to change or removal in future updates. Suppress this diagnostic to proceed.
 			// ProcessPath can be null. StringOrNull also turns an empty or whitespace-only path
 			// into null, and only a non-null path is cut down to its folder.
-			string? result = Environment.ProcessPath;
+			string? result = Assembly.GetEntryAssembly().GetPath(false);
 
 			if (StringOrNull(ref result) && pathOnly)
 				result = Path.GetDirectoryName(result);
@@ -87,13 +86,7 @@ namespace Core
 			// Number is higher.
 			models.Versions.Enum(v =>
 			{
-				if (result == null)
-				{
-					result = v;
-					return;
-				}
-
-				if (v.Number > result.Number && now >= v.Date)
+				if ((result == null || v.Number > result.Number) && now >= v.Date)
 				{
 					if (includePreRelease || !v.PreRelease)
 					{
@@ -233,7 +226,7 @@ namespace Core
 				SetStringNull(ref value);
 			}
 
-			return SetValue(ref s, value, previousCallback);
+			return SetValue<string?>(ref s, value, previousCallback);
 		}
 
 		/// <summary>

@@ -19,7 +19,7 @@ namespace Core.Drawing
         }
 
         public LatitudeLongitudeArea(double minLatitude, double minLongitude, double maxLatitude, double maxLongitude) :
-            this(new(minLatitude), new(minLongitude), new(maxLatitude), new(maxLongitude)) { }
+            this(new Latitude(minLatitude), new Longitude(minLongitude), new Latitude(maxLatitude), new Longitude(maxLongitude)) { }
 
         public Latitude MaxLatitude { get; }
         public Longitude MaxLongitude { get; }
