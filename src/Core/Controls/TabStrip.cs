@@ -231,8 +231,9 @@ namespace Core.Controls
          DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
       public override string? Text
       {
-         // Always null; tab captions come from Tabs, so the label's own text is never drawn.
-         get => null;
+         // Always empty (Mono cannot create a window with a null caption); tab captions come from
+         // Tabs, so the label's own text is never drawn.
+         get => "";
          set { }
       }
    }

@@ -1,5 +1,5 @@
-using RunAnalyzer.Core;
-using RunAnalyzer.Core.Extensions;
+using Core;
+using Core.Extensions;
 using RunAnalyzer.Data;
 using RunAnalyzer.Models;
 

@@ -1,7 +1,4 @@
 using Core;
-using Core.Forms;
-using RunAnalyzer.Data;
-using RunAnalyzer.Forms.Base;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;

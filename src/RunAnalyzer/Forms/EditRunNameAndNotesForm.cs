@@ -1,6 +1,5 @@
 using Core;
 using Core.Forms;
-using RunAnalyzer.Data;
 using RunAnalyzer.Extensions;
 using System;
 using System.ComponentModel;

@@ -355,7 +355,6 @@ namespace RunAnalyzer.Forms
 			// 
 			this._folderBrowserDialog.Description = "Choose Folder to Contain Exported Run Files";
 			this._folderBrowserDialog.RootFolder = System.Environment.SpecialFolder.MyDocuments;
-			this._folderBrowserDialog.UseDescriptionForTitle = true;
 			//
 			// ExportDataForm
 			//

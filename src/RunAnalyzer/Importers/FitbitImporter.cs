@@ -98,7 +98,7 @@ public class FitbitImporter : ImporterBase
                                                                                      // The rate limit can be hit in the middle of a
                                                                                      // download; this check throws, so the whole import
                                                                                      // stops.
-                                                                                     if (r.StatusCode == HttpStatusCode.TooManyRequests) ValidateCallResult(null);
+                                                                                     if (r.StatusCode == (HttpStatusCode)429) ValidateCallResult(null);
                                                                                      else if (stream != null) ImportTcx(DataSourceIDs.Fitbit, stream, saveMethod);
                                                                                      else Errors.Add($"An activity on '{Database.ToDateTimeDisplay(a.StartTime)}' was not imported because it could not be downloaded.");
                                                                                  }
@@ -123,7 +123,7 @@ public class FitbitImporter : ImporterBase
         {
             // Rate limiting is checked first so the user sees it rather than a general request
             // failure.
-            if (r.StatusCode == HttpStatusCode.TooManyRequests) throw new AppException($"{Name} refused to allow any additional requests. You may resume importing your data tomorrow.");
+            if (r.StatusCode == (HttpStatusCode)429) throw new AppException($"{Name} refused to allow any additional requests. You may resume importing your data tomorrow.");
             if (r.Exception != null) throw r.Exception;
             if (result == null && error != null) throw new AppException(error);
         }

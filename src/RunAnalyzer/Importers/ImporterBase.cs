@@ -4,7 +4,6 @@ using Core;
 using Core.Collections;
 using Core.Exceptions;
 using Core.Extensions;
-using Core.IO;
 using Core.Networking;
 using Core.Patterns;
 using System;
@@ -132,7 +131,7 @@ namespace RunAnalyzer.Importers
          return value >= DateRange.Item1.Date && value <= DateRange.Item2.Date;
       }
 
-      public bool IsQualifiedActivity(string value) => IncludeNonRunningActivities || (value?.Contains(nameof(Run), StringComparison.OrdinalIgnoreCase) == true);
+      public bool IsQualifiedActivity(string value) => IncludeNonRunningActivities || (value?.IndexOf(nameof(Run), StringComparison.OrdinalIgnoreCase) >= 0);
 
       protected override void OnDisposing()
       {

@@ -6,15 +6,8 @@ using System.Text;
 using System.Text.Json.Serialization;
 using Core;
 using Core.Extensions;
-using Core.Windows;
-using Core.Windows.Dialog;
-using ExtensionMethods.Dialog;
-using ProductBase.Data;
 using RunAnalyzer.Data;
-using RunAnalyzer.Data.Import;
 using RunAnalyzer.Extensions;
-using RunAnalyzer.Forms.Forms;
-using RunAnalyzer.Resources;
 
 namespace RunAnalyzer.Models;
 

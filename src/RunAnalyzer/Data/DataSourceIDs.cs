@@ -1,0 +1,13 @@
+namespace RunAnalyzer.Data
+{
+   /// <summary>
+   /// Where a run was imported from.
+   /// </summary>
+   public enum DataSourceIDs
+   {
+      Unknown,
+      Fitbit,
+      Garmin,
+      RunKeeper
+   }
+}
