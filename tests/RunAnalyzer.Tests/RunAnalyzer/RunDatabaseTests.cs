@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using Core;
@@ -14,29 +13,8 @@ namespace RunAnalyzer.Tests.RunAnalyzerTests
     /// Imports, stores and exports runs through Program.ActiveDatabase on a temporary file, as the forms do.
     /// </summary>
     [Collection("Program")]
-    public class RunDatabaseTests : IDisposable
+    public class RunDatabaseTests : ProgramDatabaseTests
     {
-        private static readonly DateTime Start = new(2024, 5, 1, 7, 30, 0, DateTimeKind.Local);
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-
-        public RunDatabaseTests()
-        {
-            Directory.CreateDirectory(_folder);
-            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-            typeof(Program).GetProperty(nameof(Program.Configuration))!.SetValue(null, new Configuration());
-            Program.ActiveDatabase = new Database(PathOf("runs.RunDB"));
-        }
-
-        public void Dispose()
-        {
-            Program.ActiveDatabase = null;
-            Directory.Delete(_folder, true);
-        }
-
-        private static Database Db => Program.ActiveDatabase!;
-
-        private string PathOf(string name) => Path.Combine(_folder, name);
-
         /// <summary>
         /// A GPX track, one point per (seconds after start, elevation in metres), each 0.0003° further north.
         /// </summary>
@@ -48,36 +26,6 @@ namespace RunAnalyzer.Tests.RunAnalyzerTests
         }
 
         private string Gpx(string name, DateTime start) => Gpx(name, start, "Running", (5, 10), (10, 11), (15, 12), (20, 13), (25, 14), (30, 15));
-
-        private string Tcx(string name, DateTime start)
-        {
-            var trackpoints = Enumerable.Range(0, 5).Select(i => Invariant($"<Trackpoint><Time>{start.AddSeconds(i * 5):o}</Time><Position><LatitudeDegrees>{40 + i * 0.0003}</LatitudeDegrees><LongitudeDegrees>-75</LongitudeDegrees></Position><AltitudeMeters>20</AltitudeMeters><HeartRateBpm><Value>150</Value></HeartRateBpm><Extensions><ns3:TPX><ns3:RunCadence>85</ns3:RunCadence></ns3:TPX></Extensions></Trackpoint>"));
-            File.WriteAllText(PathOf(name), $"<TrainingCenterDatabase xmlns:ns3=\"urn:ax\"><Activities><Activity Sport=\"Running\"><Lap><Calories>321</Calories><Track>{string.Concat(trackpoints)}</Track></Lap></Activity></Activities></TrainingCenterDatabase>");
-            return PathOf(name);
-        }
-
-        private static T Import<T>(T importer, bool allowUpdates = false) where T : ImporterBase
-        {
-            // As ImportStatusForm does: it listens to Imported while the import runs.
-            importer.Imported += run => { };
-            importer.AllowUpdates = allowUpdates;
-            importer.Import();
-            return importer;
-        }
-
-        private static List<Run> Runs(Database db)
-        {
-            var runs = new List<Run>();
-            db.EnumRuns(runs.Add);
-            return runs;
-        }
-
-        private static string[] Messages(ImporterBase importer)
-        {
-            var messages = new List<string>();
-            importer.Errors.Enum((message, ex) => messages.Add(message));
-            return messages.ToArray();
-        }
 
         [Fact]
         public void GarminImportReadsGpxAndTcxAndKeepsThemAfterReopening()
