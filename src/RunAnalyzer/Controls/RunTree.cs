@@ -175,7 +175,7 @@ namespace RunAnalyzer.Controls
                                 SelectedImageIndex = imageIndex
                             };
 
-                            var insertIndex = parent.Count;
+                            var insertIndex = sortRuns && run != null ? 0 : parent.Count;
 
                             if (run != null)
                             {
