@@ -38,7 +38,10 @@ public static class FormatExtensions
 
    public static string FormatElevation(this double feet) => $"{feet.ConvertElevation():N0} {(Metric ? "m" : "ft")}";
 
-   public static string FormatElevationChange(this double feet) => feet.FormatElevation();
+   /// <summary>
+   /// A change of elevation without its sign: descent builds up as a negative total.
+   /// </summary>
+   public static string FormatElevationChange(this double feet) => Math.Abs(feet).FormatElevation();
 
    public static string FormatHeartRate(this ushort bpm) => $"{bpm} bpm";
 
@@ -55,7 +58,7 @@ public static class FormatExtensions
    };
 
    /// <summary>
-   /// For example "8:30 /mi", or with the units of time written out "8 minutes 30 seconds /mi".
+   /// For example "8:30 /mi", or with the units of time named "8m 30s /mi" (short enough for the summary's labels).
    /// </summary>
    public static string FormatPace(this TimeSpan pace, bool expandRelevantUnitsOfTime = false)
    {
@@ -67,15 +70,15 @@ public static class FormatExtensions
       {
          if(value > 0)
          {
-            units.Add($"{value} {unit}{(value == 1 ? "" : "s")}");
+            units.Add($"{value}{unit}");
          }
       }
 
       if(expandRelevantUnitsOfTime)
       {
-         Add((int) pace.TotalHours, "hour");
-         Add(pace.Minutes, "minute");
-         Add(pace.Seconds, "second");
+         Add((int) pace.TotalHours, "h");
+         Add(pace.Minutes, "m");
+         Add(pace.Seconds, "s");
       }
 
       var time = units.Count > 0 ? string.Join(" ", units) : pace.FormatTime(pace.TotalHours >= 1);

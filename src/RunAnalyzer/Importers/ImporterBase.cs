@@ -414,7 +414,7 @@ namespace RunAnalyzer.Importers
             subTrackpointElem.AddChildElement($"ns3:Speed", s.Speed.MilesPerHourToMetersPerSecond().ToStringEx(15), ns3Uri);
 
             if (hasCadence)
-               subTrackpointElem.AddChildElement($"ns3:RunCadence", s.Cadence.ToString(), ns3Uri);
+               subTrackpointElem.AddChildElement($"ns3:RunCadence", (s.Cadence / 2).ToString(), ns3Uri); // TCX counts strides, half the steps
          });
 
          XmlElement lapChildElem = lapElem.AddChildElement("Extensions").AddChildElement($"ns3:LX", null, ns3Uri);
@@ -423,8 +423,8 @@ namespace RunAnalyzer.Importers
 
          if (hasCadence)
          {
-            lapChildElem.AddChildElement($"ns3:AvgRunCadence", run.Cadence.ToString(), ns3Uri);
-            lapChildElem.AddChildElement($"ns3:MaxRunCadence", run.CadenceMax.ToString(), ns3Uri);
+            lapChildElem.AddChildElement($"ns3:AvgRunCadence", (run.Cadence / 2).ToString(), ns3Uri);
+            lapChildElem.AddChildElement($"ns3:MaxRunCadence", (run.CadenceMax / 2).ToString(), ns3Uri);
          }
 
          XmlElement authorElem = doc.DocumentElement["Author"];

@@ -142,7 +142,7 @@ namespace RunAnalyzer.Tests.RunAnalyzerTests
             Assert.Empty(Messages(readBack));
             Assert.Equal((2u, 1u), (readBack.ImportCount, readBack.DuplicateCount));
             Assert.Equal(new[] { Start, Start.AddDays(1) }, Runs(Db).Select(r => r.StartTime));
-            Assert.Equal(321, Db.LastRun.CaloriesBurned);
+            Assert.Equal((321, 170), (Db.LastRun.CaloriesBurned, Db.LastRun.Cadence));
         }
 
         [Fact]
@@ -168,13 +168,13 @@ namespace RunAnalyzer.Tests.RunAnalyzerTests
         public void FormattedFiguresFollowTheUnitSystem()
         {
             var pace = TimeSpan.FromMinutes(8);
-            Assert.Equal("1.00 miles, 1,000 ft, 8:00 /mi, 8 minutes /mi, 7.50 mph, 7.50 miles per hour, 1:05:00, 65:00, 172 spm, 150 bpm",
+            Assert.Equal("1.00 miles, 1,000 ft, 8:00 /mi, 8m /mi, 7.50 mph, 7.50 miles per hour, 1:05:00, 65:00, 172 spm, 150 bpm",
                 $"{1.0.FormatDistance()}, {1000.0.FormatElevation()}, {pace.FormatPace()}, {pace.FormatPace(true)}, {7.5.FormatSpeed()}, {7.5.FormatSpeed(true)}, " +
                 $"{TimeSpan.FromMinutes(65).FormatTime()}, {TimeSpan.FromMinutes(65).FormatTime(false)}, {((ushort)172).FormatCadence()}, {((ushort)150).FormatHeartRate()}");
 
             Program.Configuration!.MetricSystem = true;
 
-            Assert.Equal("1.61 km, 305 m, 4:58 /km, 4 minutes 58 seconds /km, 12.07 km/h, 12.07 kilometers per hour",
+            Assert.Equal("1.61 km, 305 m, 4:58 /km, 4m 58s /km, 12.07 km/h, 12.07 kilometers per hour",
                 $"{1.0.FormatDistance()}, {1000.0.FormatElevation()}, {pace.FormatPace()}, {pace.FormatPace(true)}, {7.5.FormatSpeed()}, {7.5.FormatSpeed(true)}");
             Assert.Equal((1.60934, 304.8), (1.0.ConvertDistance(), 1000.0.ConvertElevation()));
             Assert.Equal(298, (int)pace.ConvertPace().TotalSeconds);
