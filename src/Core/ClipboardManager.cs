@@ -120,11 +120,13 @@ namespace Core
             if (dataObject != null)
             {
                 // Only a MemoryStream stored under "PNG" is read here. Any other form gives null
-                // and falls through to the fallback below.
+                // and falls through to the fallback below. The image is copied, so it does not
+                // depend on the stream disposed here.
                 using var stream = dataObject.GetData("PNG", false) as MemoryStream;
 
                 if (stream != null)
-                    result = new Bitmap(stream);
+                    using (var image = new Bitmap(stream))
+                        result = new Bitmap(image);
             }
 
             // Falls back to the standard clipboard image when no PNG entry was found.

@@ -266,7 +266,7 @@ namespace Core
 						}
 						else if (trimRight)
 						{
-							if (length > 1 && char.IsWhiteSpace(s[length - 1]))
+							if (char.IsWhiteSpace(s[length - 1]))
 								s = s.TrimEnd();
 						}
 					}

@@ -34,8 +34,8 @@ namespace Core.Controls
          get => _activeTab;
          set
          {
-            // Clamped to -1..TabCount; -1 means no tab is active.
-            var tabRange = new CorrectedRange<int>(-1, TabCount, value);
+            // Clamped to -1..TabCount - 1; -1 means no tab is active.
+            var tabRange = new CorrectedRange<int>(-1, TabCount - 1, value);
             if (Utility.SetValue(ref _activeTab, tabRange.Value))
             {
                // Sibling visibility and the event only run at run time, so designer previews do
@@ -213,7 +213,7 @@ namespace Core.Controls
 
       private int TabCount => _tabs?.Length ?? 0;
 
-      [DefaultValue(100)]
+      [DefaultValue(150)]
       public int TabWidth
       {
          get => _tabWidth;

@@ -32,6 +32,7 @@ namespace Core.Controls
          {
             new WebRequestor(GetUri()).LaunchBrowser();
          }
+         base.OnLinkClicked(e);
       }
 
       [DefaultValue(null)]

@@ -64,6 +64,7 @@ namespace Core.DragDrop
                     DragImageLocation = newLocation;
                 }
             }
+            base.OnMouseMove(sender, e);
         }
     }
 }

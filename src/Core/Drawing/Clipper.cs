@@ -33,10 +33,11 @@ namespace Core.Drawing
 
         protected override void OnDisposing()
         {
-            // OldRegion is cleared after restoring, so a second dispose does nothing.
+            // OldRegion is disposed and cleared after restoring, so a second dispose does nothing.
             if (OldRegion != null)
             {
                 Graphics.SetClip(OldRegion, CombineMode.Replace);
+                OldRegion.Dispose();
                 OldRegion = null;
                 Graphics = null;
             }

@@ -37,7 +37,7 @@ namespace Core.Drawing
                 if (drawRectangleCallback != null)
                 {
                     // The count is needed only to flag the last rectangle for the callback.
-                    count = Rectangles.Count();
+                    count = Rectangles?.Count() ?? 0;
                 }
                 Rectangles.Enum((pair, index) =>
                 {
@@ -163,7 +163,7 @@ namespace Core.Drawing
         /// The default is semi-transparent red, 3 pixels wide.
         /// </summary>
         private static Pen PenOrDefault(Pen pen) =>
-            pen ?? new(new SolidBrush(Color.FromArgb(128, 255, 0, 0)), 3f);
+            pen ?? new(Color.FromArgb(128, 255, 0, 0), 3f);
 
         public IEnumerable<Point> Points { get; private set; }
 

@@ -36,7 +36,7 @@ namespace Core.Extensions
             var child = parent.FindChild(childName, comparison);
             if (child != null)
             {
-                result = child.InnerText.ToNumber(default(T));
+                result = child.InnerText.ToNumber(defaultValue);
             }
             return result;
         }

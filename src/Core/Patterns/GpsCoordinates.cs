@@ -223,8 +223,18 @@ namespace Core.Patterns
 			value -= degrees;
 			value *= 60.0;
 			minutes = (ushort)Math.Floor(value);
-			// Seconds are rounded to a whole number, so the result ranges from 0 to 60 inclusive.
+			// Seconds are rounded to a whole number; 60 carries into the minutes, and 60 minutes
+			// into the degrees.
 			seconds = Math.Round((value - minutes) * 60.0);
+			if (seconds >= 60)
+			{
+				seconds = 0;
+				if (++minutes == 60)
+				{
+					minutes = 0;
+					degrees++;
+				}
+			}
 		}
 
 		/// <summary>

@@ -82,9 +82,8 @@ namespace Core.Text
 		/// <returns></returns>
 		public override int GetBytes(char[] chars, int charIndex, int charCount, byte[] bytes, int byteIndex)
 		{
-			// A zero-length destination, or a charIndex at the end of chars, is rejected even when
-			// charCount is 0.
-			if (byteIndex < 0 || charCount < 0 || charIndex < 0 || byteIndex >= bytes.Length || charCount > (chars.Length - charIndex) || charIndex >= chars.Length)
+			// An index at the end of its array is accepted, so empty input encodes to no bytes.
+			if (byteIndex < 0 || charCount < 0 || charIndex < 0 || byteIndex > bytes.Length || charCount > (chars.Length - charIndex) || charIndex > chars.Length)
 				throw new ArgumentOutOfRangeException();
 
 			// This separate ArgumentException covers a destination with too little room after
@@ -126,7 +125,7 @@ namespace Core.Text
 		/// <returns></returns>
 		public override int GetChars(byte[] bytes, int byteIndex, int byteCount, char[] chars, int charIndex)
 		{
-			if (byteIndex < 0 || byteCount < 0 || charIndex < 0 || byteIndex >= bytes.Length || byteCount > (bytes.Length - byteIndex) || charIndex >= chars.Length)
+			if (byteIndex < 0 || byteCount < 0 || charIndex < 0 || byteIndex > bytes.Length || byteCount > (bytes.Length - byteIndex) || charIndex > chars.Length)
 				throw new ArgumentOutOfRangeException();
 
 			if (chars.Length < charIndex + byteCount)
@@ -186,9 +185,9 @@ namespace Core.Text
 		{
 			var length = bytes.Length;
 
-			// An empty array or a count below 1 returns null, not an empty string.
+			// An empty array or a count below 1 returns an empty string.
 			if (length < 1 || count < 1)
-				return null;
+				return String.Empty;
 
 			// The default chunk is 1024 characters. It is capped at the array length, so short
 			// input never allocates a larger buffer.

@@ -54,6 +54,8 @@ namespace RunAnalyzer.Tests.CoreTests
             Assert.Equal(4, map.Rectangles.Count());
             map.InitializeCoordinates(route, rectangleSize: 1);
             Assert.Null(map.Rectangles);
+            map.DrawRectangles(drawRectangleCallback: (g, r, pen, first, last) => flags.Add((first, last)));
+            Assert.Equal(2, flags.Count);
             map.DrawRoute();
 
             var events = new List<string>();

@@ -14,6 +14,19 @@ namespace RunAnalyzer.Tests.CoreTests
             $"\"Notes\":\"n\",\"NoteItems\":[{String.Join(",", notes.Select(n => $"\"{n}\""))}],\"Size\":1234,\"DownloadUrl\":\"http://h/setup.exe\"}}";
 
         [Fact]
+        public void StringSetValueNormalizesBeforeComparing()
+        {
+            string? s = null;
+            Assert.True(Utility.SetValue(ref s, " a "));
+            Assert.Equal("a", s);
+            Assert.False(Utility.SetValue(ref s, "a "));
+            Assert.True(Utility.SetValue(ref s, " a ", false));
+            Assert.Equal(" a ", s);
+            Assert.True(Utility.SetValue(ref s, "   "));
+            Assert.Null(s);
+        }
+
+        [Fact]
         public void BestSoftwareVersionIsTheHighestReleasedNewerOne()
         {
             string[] entries =

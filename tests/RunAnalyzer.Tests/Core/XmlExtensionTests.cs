@@ -19,6 +19,7 @@ namespace RunAnalyzer.Tests.CoreTests
 
             Assert.Equal(3, root.ChildNodeToNumber<ushort>("b"));
             Assert.Equal(2.5, root.ChildNodeToNumber("missing", defaultValue: 2.5));
+            Assert.Equal(2.5, root.ChildNodeToNumber("c", defaultValue: 2.5));
             var c = root.FindChildElement("c");
             Assert.Equal(12, c.AttributeToNumber<ushort>("n"));
             Assert.Equal(5, c.AttributeToNumber("bad", (ushort)5));
