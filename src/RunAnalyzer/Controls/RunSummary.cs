@@ -188,7 +188,7 @@ namespace RunAnalyzer.Controls
                 TagLabel(_cadenceMin, runOrExtract.CadenceMin.FormatCadence(), runOrExtract.CadenceMinSegment);
                 _distance.Text = runOrExtract.Distance.FormatDistance();
 				_elevationAverage.Text = runOrExtract.Elevation.FormatElevation();
-				_elevationClimb.Text = runOrExtract.ElevationClimb.FormatElevation();
+				_elevationClimb.Text = runOrExtract.ElevationClimb.FormatElevationChange();
 				_elevationDescent.Text = runOrExtract.ElevationDescent.FormatElevationChange();
                 AddElevationPoint(_elevationLowest, runOrExtract.ElevationLowestSegment);
                 AddElevationPoint(_elevationHighest, runOrExtract.ElevationHighestSegment);

@@ -27,9 +27,9 @@ namespace RunAnalyzer.Forms
 
 		private void AllDates(object sender, EventArgs e)
 		{
-			// Resets only the start date to the first run's day. The stop date stays as the user
-			// left it.
+			// Resets the dates to the first and the last run's day.
 			_startDate.Value = Program.ActiveDatabase.FirstRun.StartTime.Date;
+			_stopDate.Value = Program.ActiveDatabase.LastRun.StartTime.Date;
 		}
 
 		private void Export(bool useZipFile)
@@ -97,10 +97,14 @@ namespace RunAnalyzer.Forms
 								);
 								_groupPanel.Enabled = true;
 							});
-							DialogResult = DialogResult.OK;
+							// A cancel during the export stays a cancel.
+							if (DialogResult != DialogResult.Cancel)
+								DialogResult = DialogResult.OK;
 						}
 						catch (Exception ex)
 						{
+							// Enabled again, so the user can retry.
+							_groupPanel.Enabled = true;
 							ShowException(ex, "Failed to export data.");
 						}
 					}

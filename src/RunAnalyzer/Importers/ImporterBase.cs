@@ -38,7 +38,7 @@ namespace RunAnalyzer.Importers
       public void AddImport(Run run)
       {
          ImportCount++;
-         Imported(run);
+         Imported?.Invoke(run);
       }
 
       public bool AllowUpdates { get; set; }

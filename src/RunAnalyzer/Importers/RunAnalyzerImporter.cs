@@ -30,6 +30,7 @@ namespace RunAnalyzer.Importers
                }
                catch (Exception ex)
                {
+                  this.Database.ActiveRun = null;
                   this.Errors.Add("Failed to read segments for an activity on " + Database.ToDateTimeDisplay(run.StartTime) + ".", ex);
                }
             }

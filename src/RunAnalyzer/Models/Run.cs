@@ -84,7 +84,7 @@ public class Run
             extractStartTime = StartTime.Add(s.TotalElapsed);
             extractSegments = new();
          }
-         else if(object.ReferenceEquals(s, last))
+         if(object.ReferenceEquals(s, last))
          {
             result = false;
          }

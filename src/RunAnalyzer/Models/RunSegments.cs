@@ -176,8 +176,9 @@ public class RunSegments
                                                   if (isLast) g.FillRectangle(Brushes.Red, r);
                                                   g.DrawRectangle(pen, r);
                                               });
-                // The cache holds one image per map type, so a new size replaces the older image
-                // of the same type.
+                // The cache holds one image per map type, so a new size replaces, and disposes, the
+                // older image of the same type.
+                if (MapImages.TryGetValue(Program.Configuration.MapType, out var older)) older.Dispose();
                 MapImages[Program.Configuration.MapType] = map;
             }
             else exception = requestor.Exception;

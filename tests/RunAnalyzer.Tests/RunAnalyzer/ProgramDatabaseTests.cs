@@ -42,8 +42,6 @@ namespace RunAnalyzer.Tests.RunAnalyzerTests
 
         protected static T Import<T>(T importer, bool allowUpdates = false) where T : ImporterBase
         {
-            // As ImportStatusForm does: it listens to Imported while the import runs.
-            importer.Imported += run => { };
             importer.AllowUpdates = allowUpdates;
             importer.Import();
             return importer;
