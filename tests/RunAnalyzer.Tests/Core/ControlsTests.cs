@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using Core.Controls;
 using Core.DragDrop;
 using Core.Drawing;
@@ -45,6 +46,17 @@ namespace RunAnalyzer.Tests.CoreTests
 
             Assert.Equal(1, clicks);
             Assert.Equal(new Uri("http://example.com"), label.GetUri());
+        }
+
+        [Fact]
+        public void TabStripDesignerKeepsATabWidthOtherThanItsInitialOne()
+        {
+            using var strip = new TabStrip();
+            var tabWidth = TypeDescriptor.GetProperties(strip)["TabWidth"];
+            Assert.False(tabWidth.ShouldSerializeValue(strip));
+
+            strip.TabWidth = 100;
+            Assert.True(tabWidth.ShouldSerializeValue(strip));
         }
     }
 }
