@@ -83,12 +83,14 @@ namespace System.Windows.Forms.DataVisualization.Charting
                     g.DrawString(area.AxisY.Title, area.AxisY.TitleFont, brush, 0, 0, format);
                 g.Restore(state);
 
+                // The area's ranges, read once for its series and its cursor line.
+                (double xMin, double xMax) = area.Range(area.AxisX);
+                (double yMin, double yMax) = area.Range(area.AxisY);
+
                 foreach (Series series in Series.Where(s => s.ChartArea == area.Name && s.Points.X.Count > 1))
                 {
                     int index = Series.IndexOf(series);
                     Color color = PaletteCustomColors.Length > 0 ? PaletteCustomColors[index % PaletteCustomColors.Length] : series.BorderColor;
-                    (double xMin, double xMax) = area.Range(area.AxisX);
-                    (double yMin, double yMax) = area.Range(area.AxisY);
                     PointF[] points = series.Points.X.Select((x, i) => new PointF(
                         (float)(r.Left + (x - xMin) / (xMax - xMin) * r.Width),
                         (float)(r.Bottom - (series.Points.Y[i] - yMin) / (yMax - yMin) * r.Height))).ToArray();
@@ -99,8 +101,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
                 if (area.CursorX.LineWidth > 0 && !double.IsNaN(area.CursorX.Position))
                 {
-                    (double min, double max) = area.Range(area.AxisX);
-                    float x = (float)(r.Left + (area.CursorX.Position - min) / (max - min) * r.Width);
+                    float x = (float)(r.Left + (area.CursorX.Position - xMin) / (xMax - xMin) * r.Width);
 
                     using Pen pen = new(Color.Red, area.CursorX.LineWidth);
                     g.DrawLine(pen, x, r.Top, x, r.Bottom);
