@@ -17,6 +17,11 @@ partial class ChartGroup
     {
         if (disposing && (components != null))
             components.Dispose();
+        if (disposing && _initializeStyle != null)
+        {
+            Program.Configuration.ChartTypeChanged -= _initializeStyle;
+            Program.Configuration.ChartMarkerChanged -= _initializeStyle;
+        }
         base.Dispose(disposing);
     }
 

@@ -14,6 +14,8 @@ namespace RunAnalyzer.Controls
     {
         private static Font LargeFont { get; } = new("Segoe UI", 13F, FontStyle.Bold);
 
+        private Action? _initializeStyle;
+
         public ChartGroup() : base("Move the mouse within chart area to see information about that distance")
         {
             InitializeComponent();
@@ -151,9 +153,10 @@ namespace RunAnalyzer.Controls
 
             InitializeStyle();
 
-            // Each call adds these handlers again, so Initialize should run once per control.
-            Program.Configuration.ChartTypeChanged += InitializeStyle;
-            Program.Configuration.ChartMarkerChanged += InitializeStyle;
+            // Each call adds these handlers again, so Initialize should run once per control;
+            // Dispose detaches them.
+            Program.Configuration.ChartTypeChanged += _initializeStyle = InitializeStyle;
+            Program.Configuration.ChartMarkerChanged += _initializeStyle;
 
             ToolTip = new ToolTipController(_chart, "Point Information");
 

@@ -5,23 +5,28 @@ using RunAnalyzer.Models;
 
 namespace RunAnalyzer.Controls {
 	public class DataDrivenControlBase : UserControl {
+		private Database? _database;
+		private Action? _activeDatabaseChanged;
+		private Action<IEnumerable<Run>>? _runsUpdated;
 		public DataDrivenControlBase() : this(statusMessage: null) {
 		}
 		protected DataDrivenControlBase(string? statusMessage = null) {
 			if(Constants.IsRunMode) {
 				DefaultStatusMessage = statusMessage;
 				Program.Configuration.MetricSystemChanged += OnMetricSystemChanged;
-				// Handlers are attached to each newly activated database; the constructor
-				// subscribes only when Constants.IsRunMode holds, so the designer never touches
-				// Program.
-				Program.ActiveDatabaseChanged += () => {
+				// Handlers move from the previous database to each newly activated one, and all
+				// are detached at Dispose; the constructor subscribes only when
+				// Constants.IsRunMode holds, so the designer never touches Program.
+				Program.ActiveDatabaseChanged += _activeDatabaseChanged = () => {
+					DetachDatabase();
+					_database = Database;
 					Database.ActiveRunChanged += OnRunChanged;
 					Database.ActiveRunExtractChanged += OnRunExtractChanged;
 					Database.RunsAdded += OnRunsAdded;
 					// The active run is matched by equality against the updated set, so
 					// OnRunsUpdated re-runs OnRunChanged only when the shown run was among those
 					// updated.
-					Database.RunsUpdated += (IEnumerable<Run> runs) => OnRunsUpdated(runs, includesActiveRun: Run is not null && IEnumerableExtension.Contains(runs, Run));
+					Database.RunsUpdated += _runsUpdated = (IEnumerable<Run> runs) => OnRunsUpdated(runs, includesActiveRun: Run is not null && IEnumerableExtension.Contains(runs, Run));
 
 					OnDatabaseChanged();
 
@@ -35,6 +40,21 @@ namespace RunAnalyzer.Controls {
 					if(Visible && DefaultStatusMessage is not null) Program.Status = DefaultStatusMessage;
 				};
 			}
+		}
+		private void DetachDatabase() {
+			if(_database is null) return;
+			_database.ActiveRunChanged -= OnRunChanged;
+			_database.ActiveRunExtractChanged -= OnRunExtractChanged;
+			_database.RunsAdded -= OnRunsAdded;
+			_database.RunsUpdated -= _runsUpdated;
+		}
+		protected override void Dispose(bool disposing) {
+			if(disposing && Constants.IsRunMode) {
+				Program.Configuration.MetricSystemChanged -= OnMetricSystemChanged;
+				Program.ActiveDatabaseChanged -= _activeDatabaseChanged;
+				DetachDatabase();
+			}
+			base.Dispose(disposing);
 		}
 		protected static Database Database => Program.ActiveDatabase!;
 		protected string? DefaultStatusMessage { get; set; }

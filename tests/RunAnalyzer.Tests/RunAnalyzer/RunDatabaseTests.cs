@@ -1,6 +1,7 @@
 using System.IO;
 using System.IO.Compression;
 using Core;
+using RunAnalyzer.Controls;
 using RunAnalyzer.Data;
 using RunAnalyzer.Extensions;
 using RunAnalyzer.Importers;
@@ -162,6 +163,46 @@ namespace RunAnalyzer.Tests.RunAnalyzerTests
             var reopened = new Database(Db.FileName).FirstRun;
             Assert.Equal(("Long run", "Felt good"), (reopened.FormatName(), reopened.Notes));
             Assert.Equal(run.Distance, reopened.Distance);
+        }
+
+        private class RunProbe : DataDrivenControlBase
+        {
+            public int Calls;
+            protected override void OnMetricSystemChanged() => Calls++;
+            protected override void OnDatabaseChanged() => Calls++;
+            protected override void OnRunChanged() => Calls++;
+        }
+
+        [Fact]
+        public void ShownPanelsFollowOnlyTheOpenDatabaseUntilDisposed()
+        {
+            Import(new FileImporter(new[] { Gpx("a.gpx", Start) }, DataSourceIDs.Garmin));
+            var first = Db;
+            var other = new Database(PathOf("other.RunDB"));
+            Constants.IsRunMode = true;
+            try
+            {
+                var probe = new RunProbe();
+                Program.ActiveDatabase = other;
+                Program.ActiveDatabase = first;
+                probe.Calls = 0;
+                first.ActiveRun = first.FirstRun;
+                Assert.Equal(1, probe.Calls);
+
+                Program.ActiveDatabase = other;
+                probe.Calls = 0;
+                first.ActiveRun = null;
+                Assert.Equal(0, probe.Calls);
+
+                probe.Dispose();
+                Program.Configuration.MetricSystem = !Program.Configuration.MetricSystem;
+                Program.ActiveDatabase = first;
+                Assert.Equal(0, probe.Calls);
+            }
+            finally
+            {
+                Constants.IsRunMode = false;
+            }
         }
 
         [Fact]
