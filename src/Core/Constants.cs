@@ -88,12 +88,12 @@ namespace Core
         /// <summary>
         /// Question asking to copy the error to the clipboard.
         /// </summary>
-        public static readonly string ExceptionPromptClipboard = $"Sharing these error details with the developers will greatly enhance our ability to troubleshoot the problem. Would you like to copy the error details, along with developer contact information, to the Windows Clipboard?";
+        public static readonly string ExceptionPromptClipboard = "Sharing these error details with the developers will greatly enhance our ability to troubleshoot the problem. Would you like to copy the error details, along with developer contact information, to the Windows Clipboard?";
 
         /// <summary>
         /// This minute symbol.
         /// </summary>
-        public static readonly string MinuteSymbol = "\'";
+        public static readonly string MinuteSymbol = "'";
 
         /// <summary>
         /// Not applicable.
@@ -103,7 +103,7 @@ namespace Core
         /// <summary>
         /// Message when a new software update is found.
         /// </summary>
-        public static readonly string SoftwareUpdateFormat = $"Version {{0}} of this application was released on {{1}} and is available for download. The download size is {{2}} bytes and contain the following note(s):\r\n\r\n{{3}}\r\n\r\nWould you like to download the update now?";
+        public static readonly string SoftwareUpdateFormat = "Version {0} of this application was released on {1} and is available for download. The download size is {2} bytes and contain the following note(s):\r\n\r\n{3}\r\n\r\nWould you like to download the update now?";
 
         /// <summary>
         /// The value is the literal text "Unknown", produced by nameof.

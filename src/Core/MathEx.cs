@@ -309,16 +309,16 @@ namespace Core
 		/// <summary>
 		/// Nautical Miles to Feet
 		/// </summary>
-		/// <param name="miles"></param>
+		/// <param name="nauticalMiles"></param>
 		/// <returns></returns>
-		public static double NauticalMilesToFeet(double miles) => miles * 6076.1155;
+		public static double NauticalMilesToFeet(double nauticalMiles) => nauticalMiles * 6076.1155;
 
 		/// <summary>
 		/// Nautical Miles to Radians
 		/// </summary>
-		/// <param name="d"></param>
+		/// <param name="nauticalMiles"></param>
 		/// <returns></returns>
-		public static double NauticalMilesToRadians(double d) => (1.0 / 3437.7467707849200000000000001) * d;
+		public static double NauticalMilesToRadians(double nauticalMiles) => (1.0 / 3437.74677078492) * nauticalMiles;
 
 		/// <summary>
 		/// Normalizes degrees to between 0 and 360 degrees.
@@ -385,9 +385,9 @@ namespace Core
 		/// <summary>
 		/// Pounds Per Square Inch (PSI) To Inches Of Mercury.
 		/// </summary>
-		/// <param name="inchesOfMercury">PSI</param>
+		/// <param name="poundsPerSquareInch">PSI</param>
 		/// <returns></returns>
-		public static double PoundsPerSquareInchToInchesOfMercury(double inchesOfMercury) => inchesOfMercury * 2.03602;
+		public static double PoundsPerSquareInchToInchesOfMercury(double poundsPerSquareInch) => poundsPerSquareInch * 2.03602;
 
 		/// <summary>
 		/// Radians to Degrees

@@ -50,14 +50,12 @@ namespace Core
 
 		public static string? GetApplicationExePath(bool pathOnly = false)
 		{
-#pragma warning disable WFO9001 // Types, members or attributes are for evaluation purposes only and are subject to change or removal in future updates. Suppress this diagnostic to proceed.
-			// ProcessPath can be null. StringOrNull also turns an empty or whitespace-only path
+			// The path can be null. StringOrNull also turns an empty or whitespace-only path
 			// into null, and only a non-null path is cut down to its folder.
 			string? result = Assembly.GetEntryAssembly().GetPath(false);
 
 			if (StringOrNull(ref result) && pathOnly)
 				result = Path.GetDirectoryName(result);
-#pragma warning restore WFO9001 // Types, members or attributes are for evaluation purposes only and are subject to change or removal in future updates. Suppress this diagnostic to proceed.
 
 			return result;
 		}
@@ -130,22 +128,22 @@ namespace Core
 		/// <param name="eventName">Name of the event.</param>
 		public static void RemoveEventHandlers(object o, string? eventName = default)
 		{
-			Type rt = o.GetType();
+			Type type = o.GetType();
 
 			// Clears the handlers of every public instance event, or only of the event matching
 			// eventName, ignoring case.
-			rt.GetEvents(BindingFlags.Public | BindingFlags.Instance).Enum((ei) =>
+			type.GetEvents(BindingFlags.Public | BindingFlags.Instance).Enum((eventInfo) =>
 			{
-				if (eventName == null || string.Equals(eventName, ei.Name, StringComparison.OrdinalIgnoreCase))
+				if (eventName == null || string.Equals(eventName, eventInfo.Name, StringComparison.OrdinalIgnoreCase))
 				{
 					// Handlers are reached through a field with the event's own name. An event
 					// without such a field is left untouched.
-					var fi = rt.GetField(ei.Name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+					var field = type.GetField(eventInfo.Name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
 
-					if (fi != null)
+					if (field != null)
 					{
-						if (fi.GetValue(o) is Delegate d)
-							d.GetInvocationList().Enum(dc => ei.GetRemoveMethod()!.Invoke(o, new object[] { dc }));
+						if (field.GetValue(o) is Delegate d)
+							d.GetInvocationList().Enum(handler => eventInfo.GetRemoveMethod()!.Invoke(o, new object[] { handler }));
 					}
 				}
 			});

@@ -53,7 +53,7 @@ namespace Core.Collections
          Enum((message, ex) =>
          {
             // Messages are separated by blank lines.
-            StringBuilderExtension.EndWithDoubleCrLf(builder, true);
+            builder.EndWithDoubleCrLf(true);
             builder.Append(message);
          });
          return builder.ToString();

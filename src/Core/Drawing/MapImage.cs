@@ -45,7 +45,7 @@ namespace Core.Drawing
                     {
                         // The two flags tell the callback whether this is the first or the last
                         // marker.
-                        drawRectangleCallback(g, pair.Value, localPen, index == 0, index == (ulong)(count - 1));
+                        drawRectangleCallback(g, pair.Value, localPen, index == 0, index == count - 1);
                     }
                     else
                     {

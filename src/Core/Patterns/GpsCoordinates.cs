@@ -246,8 +246,7 @@ namespace Core.Patterns
 			ToDegreesMinutesSeconds(out var d, out var m, out var s, out var suffix);
 			// Minutes and seconds are padded to two digits. For example, the value above prints as
 			// 33°30'45S.
-			var result = $"{d}{Constants.DegreeSymbol}{m:00}{Constants.MinuteSymbol}{s:00}{suffix}";
-			return result;
+			return $"{d}{Constants.DegreeSymbol}{m:00}{Constants.MinuteSymbol}{s:00}{suffix}";
 		}
 
 		/// <summary>
@@ -264,9 +263,9 @@ namespace Core.Patterns
 			// The label is chosen by runtime type, so it follows whether this is a Latitude or a
 			// Longitude instance.
 			var label = includeLabel ? (IsLatitude ? "Latitude: " : "Longitude: ") : "";
-			var degrees = includeDegreeSymbol ? Constants.DegreeSymbol : "";
+			var degreeSymbol = includeDegreeSymbol ? Constants.DegreeSymbol : "";
 			var value = Value.ToStringEx(maxDecimalPlaces);
-			return label + value + degrees;
+			return label + value + degreeSymbol;
 		}
 	}
 

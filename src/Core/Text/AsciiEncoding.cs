@@ -201,10 +201,10 @@ namespace Core.Text
 			var cache = new char[cacheBufferLength];
 			// This is the exclusive end index, start + count. A range past the end of bytes throws
 			// from the array access inside the loop.
-			var cacheLength = count + start;
+			var end = count + start;
 			var cacheIndex = 0;
 
-			for (int i = start; i < cacheLength; i++)
+			for (int i = start; i < end; i++)
 			{
 				if (cacheIndex < cacheBufferLength)
 				{
