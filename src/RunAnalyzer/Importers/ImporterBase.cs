@@ -409,22 +409,22 @@ namespace RunAnalyzer.Importers
             if (hasHeartRate)
                trackpointElem.AddChildElement("HeartRateBpm").AddChildElement("Value", s.HeartRate.ToString());
 
-            XmlElement subTrackpointElem = trackpointElem.AddChildElement("Extensions").AddChildElement($"ns3:TPX", null, ns3Uri);
+            XmlElement subTrackpointElem = trackpointElem.AddChildElement("Extensions").AddChildElement("ns3:TPX", null, ns3Uri);
 
-            subTrackpointElem.AddChildElement($"ns3:Speed", s.Speed.MilesPerHourToMetersPerSecond().ToStringEx(15), ns3Uri);
+            subTrackpointElem.AddChildElement("ns3:Speed", s.Speed.MilesPerHourToMetersPerSecond().ToStringEx(15), ns3Uri);
 
             if (hasCadence)
-               subTrackpointElem.AddChildElement($"ns3:RunCadence", (s.Cadence / 2).ToString(), ns3Uri); // TCX counts strides, half the steps
+               subTrackpointElem.AddChildElement("ns3:RunCadence", (s.Cadence / 2).ToString(), ns3Uri); // TCX counts strides, half the steps
          });
 
-         XmlElement lapChildElem = lapElem.AddChildElement("Extensions").AddChildElement($"ns3:LX", null, ns3Uri);
+         XmlElement lapChildElem = lapElem.AddChildElement("Extensions").AddChildElement("ns3:LX", null, ns3Uri);
 
-         lapChildElem.AddChildElement($"ns3:AvgSpeed", run.Speed.MilesPerHourToMetersPerSecond().ToStringEx(15), ns3Uri);
+         lapChildElem.AddChildElement("ns3:AvgSpeed", run.Speed.MilesPerHourToMetersPerSecond().ToStringEx(15), ns3Uri);
 
          if (hasCadence)
          {
-            lapChildElem.AddChildElement($"ns3:AvgRunCadence", (run.Cadence / 2).ToString(), ns3Uri);
-            lapChildElem.AddChildElement($"ns3:MaxRunCadence", (run.CadenceMax / 2).ToString(), ns3Uri);
+            lapChildElem.AddChildElement("ns3:AvgRunCadence", (run.Cadence / 2).ToString(), ns3Uri);
+            lapChildElem.AddChildElement("ns3:MaxRunCadence", (run.CadenceMax / 2).ToString(), ns3Uri);
          }
 
          XmlElement authorElem = doc.DocumentElement["Author"];
