@@ -89,7 +89,7 @@ namespace RunAnalyzer.Forms
 			this._logo.Name = "_logo";
 			this._logo.TabStop = false;
 			//
-			// _webLinkLabel
+			// webLinkLabel
 			//
 			resources.ApplyResources(webLinkLabel, "webLinkLabel");
 			webLinkLabel.BackColor = System.Drawing.Color.Transparent;

@@ -133,11 +133,10 @@ namespace RunAnalyzer.Forms
 			if (Constants.IsRunMode)
 			{
 				Database database = Program.ActiveDatabase;
-				DateTime runDate;
 				// Limits the pickers to the days from the first run to the last run and preselects
 				// that whole span.
-				_startDate.MinDate = runDate = _startDate.Value = database.FirstRun.StartTime.Date;
-				_stopDate.Value = _stopDate.MaxDate = runDate = database.LastRun.StartTime.Date;
+				_startDate.MinDate = _startDate.Value = database.FirstRun.StartTime.Date;
+				_stopDate.Value = _stopDate.MaxDate = database.LastRun.StartTime.Date;
 			}
 		}
 
@@ -152,11 +151,11 @@ namespace RunAnalyzer.Forms
 
 		private void InitializeComponent()
 		{
-			Label _orLabel;
-			Button _exportDirectoryButton;
-			Button _exportZipButton;
+			Label orLabel;
+			Button exportDirectoryButton;
+			Button exportZipButton;
 			Label exportLabel;
-			Button _allDatesButton;
+			Button allDatesButton;
 			Label stopDateLabel;
 			Label startDateLabel;
 			ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ExportDataForm));
@@ -164,11 +163,11 @@ namespace RunAnalyzer.Forms
 			this._runKeeper = new System.Windows.Forms.CheckBox();
 			this._garmin = new System.Windows.Forms.CheckBox();
 			this._fitbit = new System.Windows.Forms.CheckBox();
-			_orLabel = new System.Windows.Forms.Label();
-			_exportDirectoryButton = new System.Windows.Forms.Button();
-			_exportZipButton = new System.Windows.Forms.Button();
+			orLabel = new System.Windows.Forms.Label();
+			exportDirectoryButton = new System.Windows.Forms.Button();
+			exportZipButton = new System.Windows.Forms.Button();
 			exportLabel = new System.Windows.Forms.Label();
-			_allDatesButton = new System.Windows.Forms.Button();
+			allDatesButton = new System.Windows.Forms.Button();
 			this._stopDate = new System.Windows.Forms.DateTimePicker();
 			stopDateLabel = new System.Windows.Forms.Label();
 			this._startDate = new System.Windows.Forms.DateTimePicker();
@@ -182,14 +181,14 @@ namespace RunAnalyzer.Forms
 			this._groupPanel.BackColor = System.Drawing.Color.White;
 			this._groupPanel.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this._groupPanel.CausesValidation = false;
-			this._groupPanel.Controls.Add(_orLabel);
-			this._groupPanel.Controls.Add(_exportDirectoryButton);
-			this._groupPanel.Controls.Add(_exportZipButton);
+			this._groupPanel.Controls.Add(orLabel);
+			this._groupPanel.Controls.Add(exportDirectoryButton);
+			this._groupPanel.Controls.Add(exportZipButton);
 			this._groupPanel.Controls.Add(this._runKeeper);
 			this._groupPanel.Controls.Add(this._garmin);
 			this._groupPanel.Controls.Add(this._fitbit);
 			this._groupPanel.Controls.Add(exportLabel);
-			this._groupPanel.Controls.Add(_allDatesButton);
+			this._groupPanel.Controls.Add(allDatesButton);
 			this._groupPanel.Controls.Add(this._stopDate);
 			this._groupPanel.Controls.Add(stopDateLabel);
 			this._groupPanel.Controls.Add(this._startDate);
@@ -245,37 +244,37 @@ namespace RunAnalyzer.Forms
 			// 
 			// orLabel
 			// 
-			_orLabel.BackColor = System.Drawing.Color.Transparent;
-			_orLabel.CausesValidation = false;
-			_orLabel.ForeColor = System.Drawing.Color.Black;
-			_orLabel.Location = new System.Drawing.Point(338, 141);
-			_orLabel.Name = "orLabel";
-			_orLabel.Size = new System.Drawing.Size(28, 25);
-			_orLabel.TabIndex = 11;
-			_orLabel.Text = "or";
-			_orLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+			orLabel.BackColor = System.Drawing.Color.Transparent;
+			orLabel.CausesValidation = false;
+			orLabel.ForeColor = System.Drawing.Color.Black;
+			orLabel.Location = new System.Drawing.Point(338, 141);
+			orLabel.Name = "orLabel";
+			orLabel.Size = new System.Drawing.Size(28, 25);
+			orLabel.TabIndex = 11;
+			orLabel.Text = "or";
+			orLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// 
 			// exportZipButton
 			// 
-			_exportZipButton.CausesValidation = false;
-			_exportZipButton.Location = new System.Drawing.Point(6, 141);
-			_exportZipButton.Name = "exportZipButton";
-			_exportZipButton.Size = new System.Drawing.Size(332, 25);
-			_exportZipButton.TabIndex = 10;
-			_exportZipButton.Text = "Choose Output ZIP File and Export Data...";
-			_exportZipButton.UseVisualStyleBackColor = true;
-			_exportZipButton.Click += ExportZip;
+			exportZipButton.CausesValidation = false;
+			exportZipButton.Location = new System.Drawing.Point(6, 141);
+			exportZipButton.Name = "exportZipButton";
+			exportZipButton.Size = new System.Drawing.Size(332, 25);
+			exportZipButton.TabIndex = 10;
+			exportZipButton.Text = "Choose Output ZIP File and Export Data...";
+			exportZipButton.UseVisualStyleBackColor = true;
+			exportZipButton.Click += ExportZip;
 			// 
 			// exportDirectoryButton
 			// 
-			_exportDirectoryButton.CausesValidation = false;
-			_exportDirectoryButton.Location = new System.Drawing.Point(368, 141);
-			_exportDirectoryButton.Name = "exportDirectoryButton";
-			_exportDirectoryButton.Size = new System.Drawing.Size(336, 25);
-			_exportDirectoryButton.TabIndex = 12;
-			_exportDirectoryButton.Text = "Choose Output Folder and Export Data...";
-			_exportDirectoryButton.UseVisualStyleBackColor = true;
-			_exportDirectoryButton.Click += ExportFolder;
+			exportDirectoryButton.CausesValidation = false;
+			exportDirectoryButton.Location = new System.Drawing.Point(368, 141);
+			exportDirectoryButton.Name = "exportDirectoryButton";
+			exportDirectoryButton.Size = new System.Drawing.Size(336, 25);
+			exportDirectoryButton.TabIndex = 12;
+			exportDirectoryButton.Text = "Choose Output Folder and Export Data...";
+			exportDirectoryButton.UseVisualStyleBackColor = true;
+			exportDirectoryButton.Click += ExportFolder;
 			// 
 			// exportLabel
 			// 
@@ -291,16 +290,16 @@ namespace RunAnalyzer.Forms
 			// 
 			// allDatesButton
 			// 
-			_allDatesButton.CausesValidation = false;
-			_allDatesButton.Location = new System.Drawing.Point(279, 32);
-			_allDatesButton.Name = "allDatesButton";
-			_allDatesButton.Size = new System.Drawing.Size(47, 23);
-			_allDatesButton.TabIndex = 2;
-			_allDatesButton.Text = "ALL";
-			_allDatesButton.UseVisualStyleBackColor = true;
-			_allDatesButton.Click += AllDates;
+			allDatesButton.CausesValidation = false;
+			allDatesButton.Location = new System.Drawing.Point(279, 32);
+			allDatesButton.Name = "allDatesButton";
+			allDatesButton.Size = new System.Drawing.Size(47, 23);
+			allDatesButton.TabIndex = 2;
+			allDatesButton.Text = "ALL";
+			allDatesButton.UseVisualStyleBackColor = true;
+			allDatesButton.Click += AllDates;
 			// 
-			// stopDate
+			// _stopDate
 			// 
 			this._stopDate.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
 			this._stopDate.CalendarMonthBackground = System.Drawing.Color.White;

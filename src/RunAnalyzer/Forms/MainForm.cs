@@ -66,12 +66,12 @@ namespace RunAnalyzer.Forms
             // Show current program operation in the status label
             Program.StatusChanged += () => _status.Text = $" {Program.Status}";
 
-            // Define handler to change _unitButton icon display for the current metric system setting
+            // Define handler to change _unitsButton icon display for the current metric system setting
             Action updateUnitsImage = () =>
                 _unitsButton.Image = configuration.MetricSystem ?
                     Properties.Resources.MetricSystem : Properties.Resources.ImperialSystem;
 
-            // Wire up metric system changes to change _unitButton icon display
+            // Wire up metric system changes to change _unitsButton icon display
             configuration.MetricSystemChanged += updateUnitsImage;
 
             // Initialize proper units display icon
