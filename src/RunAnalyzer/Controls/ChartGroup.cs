@@ -46,9 +46,9 @@ namespace RunAnalyzer.Controls
 
             if (data != null)
             {
-                HitTestResult location = _chart.HitTest(point.X, point.Y);
+                HitTestResult hit = _chart.HitTest(point.X, point.Y);
 
-                switch (location.ChartElementType)
+                switch (hit.ChartElementType)
                 {
                     case ChartElementType.PlottingArea:
                     case ChartElementType.Gridlines:
@@ -91,9 +91,9 @@ namespace RunAnalyzer.Controls
                             // Area indexes follow the designer order: 0 Pace, 1 Elevation, 2
                             // HeartRate. Reordering the areas would change which value the tooltip
                             // lists first.
-                            if (ReferenceEquals(location.ChartArea, _chart.ChartAreas[1]))
+                            if (ReferenceEquals(hit.ChartArea, _chart.ChartAreas[1]))
                                 tipFirst = RunSegment.ToolTipFirsts.Elevation;
-                            else if (ReferenceEquals(location.ChartArea, _chart.ChartAreas[2]))
+                            else if (ReferenceEquals(hit.ChartArea, _chart.ChartAreas[2]))
                                 tipFirst = RunSegment.ToolTipFirsts.HeartRate;
 
                             ToolTip.Show(segment.ToToolTipText(tipFirst));

@@ -156,23 +156,23 @@ namespace RunAnalyzer.Controls
 				label.ForeColor = segment != null ? Color.Blue : Color.Black;
 			}
 
-			void AddElevationPoint(WebLinkLabel label, RunSegment s)
+			void AddElevationPoint(WebLinkLabel label, RunSegment segment)
 			{
 				// A missing segment still shows an elevation of 0 but gets no map link.
-				var elevation = s != null ? s.Elevation : 0;
-				var location = s != null ? s.Location : null;
-                var e = elevation.FormatElevation();
+				var elevation = segment != null ? segment.Elevation : 0;
+				var location = segment != null ? segment.Location : null;
+                var elevationText = elevation.FormatElevation();
 
                 if (location != null)
                 {
                     label.AutoLaunchBrowser = true;
-					label.Text = $"{e} ({location})";
+					label.Text = $"{elevationText} ({location})";
 					label.Url = $"https://www.google.com/maps/search/?api=1&query={location.Latitude.Value},{location.Longitude.Value}";
                 }
                 else
                 {
                     label.AutoLaunchBrowser = false;
-                    label.Text = e;
+                    label.Text = elevationText;
                     label.Url = null;
                 }
             }

@@ -129,7 +129,7 @@ namespace RunAnalyzer.Controls
                         added.Enum(HandleRun);
                     }
 
-                    TreeNode GetNode(TreeNodeCollection parent, string name, Run run = null)
+                    TreeNode GetOrAddNode(TreeNodeCollection parent, string name, Run run = null)
                     {
                         TreeNode result = null;
                         var imageIndex = 0;
@@ -204,10 +204,10 @@ namespace RunAnalyzer.Controls
                         // already shown is not added twice.
                         if (this.GetNode(run) == null)
                         {
-                            var year = GetNode(nodes, run.StartTime.Year.ToString()).Nodes;
-                            var month = GetNode(year, run.StartTime.ToString("MMMM")).Nodes;
+                            var year = GetOrAddNode(nodes, run.StartTime.Year.ToString()).Nodes;
+                            var month = GetOrAddNode(year, run.StartTime.ToString("MMMM")).Nodes;
 
-                            GetNode(month, $"{run.StartTime.Day}{((uint)run.StartTime.Day).Suffix()} @ {run.StartTime.ToLongTimeString()}", run);
+                            GetOrAddNode(month, $"{run.StartTime.Day}{((uint)run.StartTime.Day).Suffix()} @ {run.StartTime.ToLongTimeString()}", run);
                         }
                     }
                 });

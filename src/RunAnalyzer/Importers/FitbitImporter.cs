@@ -54,8 +54,8 @@ public class FitbitImporter : ImporterBase
 
     protected override void ImportEx()
     {
-        var r = GetRequestor("profile");
-        var profile = r.GetObject<Profile>();
+        var requestor = GetRequestor("profile");
+        var profile = requestor.GetObject<Profile>();
 
         ValidateCallResult(profile, $"Failed to read profile information from {Name}.");
 
@@ -65,13 +65,13 @@ public class FitbitImporter : ImporterBase
         // membership date.
         if (profile.User.AccountCreationDate > minDate) minDate = profile.User.AccountCreationDate.Date;
 
-        r = GetRequestor("activities/list",
+        requestor = GetRequestor("activities/list",
                          "afterDate", $"{minDate.Year:0000}-{minDate.Month:00}-{minDate.Day:00}",
                          "sort", "asc",
                          "limit", 100.ToString(),
                          "offset", "0");
 
-        var activities = r.GetObject<Activities>();
+        var activities = requestor.GetObject<Activities>();
 
         ValidateCallResult(activities, $"Failed to read activities list from {Name}.");
 
@@ -91,14 +91,14 @@ public class FitbitImporter : ImporterBase
                                                                              {
                                                                                  if (IsInRange(a.StartTime.Date))
                                                                                  {
-                                                                                     r = GetRequestor(new Uri(a.TcxLink));
+                                                                                     requestor = GetRequestor(new Uri(a.TcxLink));
 
-                                                                                     using var stream = r.GetStream();
+                                                                                     using var stream = requestor.GetStream();
 
                                                                                      // The rate limit can be hit in the middle of a
                                                                                      // download; this check throws, so the whole import
                                                                                      // stops.
-                                                                                     if (r.StatusCode == (HttpStatusCode)429) ValidateCallResult(null);
+                                                                                     if (requestor.StatusCode == (HttpStatusCode)429) ValidateCallResult(null);
                                                                                      else if (stream != null) ImportTcx(DataSourceIDs.Fitbit, stream, saveMethod);
                                                                                      else Errors.Add($"An activity on '{Database.ToDateTimeDisplay(a.StartTime)}' was not imported because it could not be downloaded.");
                                                                                  }
@@ -109,22 +109,22 @@ public class FitbitImporter : ImporterBase
 
                                                     if (!Cancelled && activities != null && !string.IsNullOrEmpty(activities.Pagination.Url))
                                                     {
-                                                        r = GetRequestor(new Uri(activities.Pagination.Url));
-                                                        activities = r.GetObject<Activities>();
+                                                        requestor = GetRequestor(new Uri(activities.Pagination.Url));
+                                                        activities = requestor.GetObject<Activities>();
                                                         ValidateCallResult(activities, $"Failed to read additional activities from {Name}.");
                                                     }
                                                     else activities = null;
                                                 }
                                             });
 
-        // Checks the last request made through r, so it must run directly after each call that
-        // assigns r.
+        // Checks the last request made through requestor, so it must run directly after each
+        // call that assigns requestor.
         void ValidateCallResult(object result, string error = null)
         {
             // Rate limiting is checked first so the user sees it rather than a general request
             // failure.
-            if (r.StatusCode == (HttpStatusCode)429) throw new AppException($"{Name} refused to allow any additional requests. You may resume importing your data tomorrow.");
-            if (r.Exception != null) throw r.Exception;
+            if (requestor.StatusCode == (HttpStatusCode)429) throw new AppException($"{Name} refused to allow any additional requests. You may resume importing your data tomorrow.");
+            if (requestor.Exception != null) throw requestor.Exception;
             if (result == null && error != null) throw new AppException(error);
         }
     }

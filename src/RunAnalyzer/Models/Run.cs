@@ -167,7 +167,7 @@ public class Run
 
    public override string ToToolTipText()
    {
-      return $"Name: {FormatExtensions.FormatName(this)}{Constants.CrLf}{base.ToToolTipText()}{Constants.CrLf}" +
+      return $"Name: {this.FormatName()}{Constants.CrLf}{base.ToToolTipText()}{Constants.CrLf}" +
          $"Imported From: {DataSourceID}";
    }
 }
